@@ -74,6 +74,11 @@ namespace WindowsApplication1
         private ManualResetEvent m_eventDone = new ManualResetEvent(false);
 
         /// <summary>
+        /// event used to signal that the form is shown by the splash thread
+        /// </summary>
+        private ManualResetEvent m_eventShown = new ManualResetEvent(false);
+
+        /// <summary>
         /// Delegate used to marshal ShowLinks onto the UI thread
         /// </summary>
         private delegate void ShowLinksDelegate();
@@ -277,6 +282,32 @@ namespace WindowsApplication1
         }
 
         /// <summary>
+        /// Signals Start once the form is on the screen.
+        /// </summary>
+        /// <param name="e">The event arguments</param>
+        protected override void OnShown(EventArgs e)
+        {
+            base.OnShown(e);
+            m_eventShown.Set();
+        }
+
+        /// <summary>
+        /// Shows or hides the form on the splash thread, whichever thread sets Visible.
+        /// </summary>
+        /// <param name="value">true to show the form</param>
+        protected override void SetVisibleCore(bool value)
+        {
+            if (this.InvokeRequired)
+            {
+                this.Invoke(new MethodInvoker(() => SetVisibleCore(value)));
+            }
+            else
+            {
+                base.SetVisibleCore(value);
+            }
+        }
+
+        /// <summary>
         /// Starts this instance.
         /// </summary>
         public void Start()
@@ -287,6 +318,9 @@ namespace WindowsApplication1
             // splash is still up.
             m_thread.IsBackground = true;
             m_thread.Start();
+
+            // The form's handle must belong to the splash thread before other threads use it.
+            m_eventShown.WaitOne();
        }
 
         /// <summary>
