@@ -674,17 +674,17 @@ namespace WindowsApplication1
         }
 
         /// <summary>
-        /// WM_WINDOWPOSCHANGED re-applies the layout before default handling, keeping the strip
-        /// pinned even when moved by other means.
+        /// WM_WINDOWPOSCHANGED re-applies the layout after default handling has taken the new
+        /// bounds, keeping the strip pinned even when moved by other means.
         /// </summary>
         protected override void WndProc(ref Message m)
         {
+            base.WndProc(ref m);
             if(m.Msg == WM_WINDOWPOSCHANGED)
             {
                 Trace.WriteLine("OnWindowPosChanged");
                 SetWindowDimensions();
             }
-            base.WndProc(ref m);
         }
     }
 }
