@@ -130,6 +130,10 @@ namespace Tests
                     form.BeginInvoke(new MethodInvoker(form.Close));
                     ui.Join(10000);
                 }
+
+                // One Form1 a process is all the program has: drop this one's keyboard handlers.
+                KeyboardHook.OnKeyDown -= (KeyDownHandler)Delegate.CreateDelegate(typeof(KeyDownHandler), form, "OnKeyDown");
+                KeyboardHook.OnKeyUp -= (KeyUpHandler)Delegate.CreateDelegate(typeof(KeyUpHandler), form, "OnKeyUp");
             }
         }
 

@@ -160,6 +160,7 @@ namespace Trading
                 // Start values sit on the opposite extremes so that the first bar replaces both.
                 MaxHigh = double.MinValue;
                 MaxLow = double.MaxValue;
+                MaxHighVol = 0;
 
                 sSymbol = sSymbol.ToUpper();
                 Symbol = sSymbol;
@@ -198,8 +199,6 @@ namespace Trading
                             MaxLow = pdLatest.dLow;
                         }
 
-                        // MaxHighVol is not reset at the start, so it can keep a peak from an
-                        // earlier symbol.
                         if (pdLatest.iVolume > MaxHighVol)
                         {
                             MaxHighVol = pdLatest.iVolume;

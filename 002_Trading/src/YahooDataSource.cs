@@ -159,7 +159,7 @@ namespace Trading
 
 					// merge spaced company names
 					for (int i = 9; i < sParse.Length; i++) {
-						sParse[8] += ", " + sParse[i];
+						sParse[8] += "," + sParse[i];
 					}
 
 					char [] ch = new char[1];
@@ -278,6 +278,7 @@ namespace Trading
 			m_listPriceData.Clear();
 			m_dHigh = double.MinValue;
 			m_dLow = double.MaxValue;
+			m_iVolumeHigh = 0;
 
 			while ((inline = reader.ReadLine()) != null) {
 				line = inline.Split(',');

@@ -330,13 +330,14 @@ namespace WindowsApplication1
             // Load failures are only traced. Symbols read before the error stay in the list.
             try
             {
-                XmlReader reader = XmlReader.Create(sFile);
-
-                while (reader.Read())
+                using (XmlReader reader = XmlReader.Create(sFile))
                 {
-                    if (reader.Name == "symbol")
+                    while (reader.Read())
                     {
-                        AddTickerItem(reader.ReadString());
+                        if (reader.Name == "symbol")
+                        {
+                            AddTickerItem(reader.ReadString());
+                        }
                     }
                 }
             }
@@ -354,18 +355,19 @@ namespace WindowsApplication1
         {
             try
             {
-                XmlWriter writer = XmlWriter.Create(sFile);
-
-                // Writes <Symbols><symbol>…</symbol>…</Symbols>, the element name Load looks for.
-                writer.WriteStartElement("Symbols");
-
-                foreach (TickerItem item in m_listItems)
+                using (XmlWriter writer = XmlWriter.Create(sFile))
                 {
-                    writer.WriteElementString("symbol", item.Symbol);
-                }
+                    // Writes <Symbols><symbol>…</symbol>…</Symbols>, the element name Load looks for.
+                    writer.WriteStartElement("Symbols");
 
-                writer.WriteEndElement();
-                writer.Flush();
+                    foreach (TickerItem item in m_listItems)
+                    {
+                        writer.WriteElementString("symbol", item.Symbol);
+                    }
+
+                    writer.WriteEndElement();
+                    writer.Flush();
+                }
             }
             catch (Exception e)
             {
