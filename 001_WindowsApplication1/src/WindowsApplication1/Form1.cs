@@ -91,7 +91,7 @@ namespace WindowsApplication1
         #region Event handlers
 
         /// <summary>
-        /// Runs on a timer thread every 15 ms. While one strip is being dragged, only the other
+        /// Runs on the UI thread every 15 ms. While one strip is being dragged, only the other
         /// strip is invalidated here so the drag handler alone repaints the dragged one.
         /// </summary>
         void OnScrollUpdateEvent(Object state, ElapsedEventArgs args)
@@ -258,6 +258,7 @@ namespace WindowsApplication1
 
             //Setup the timer for scrolling
             m_timerScroll.Interval = 15;                                                // In milliseconds
+            m_timerScroll.SynchronizingObject = this;                                   // Invalidate on the UI thread
             m_timerScroll.Elapsed += new ElapsedEventHandler(OnScrollUpdateEvent);      // Add the event handler.
             m_timerScroll.Enabled = true;                                               // Enable it.
 
