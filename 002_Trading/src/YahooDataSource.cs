@@ -157,7 +157,7 @@ namespace Trading
 				while ((inline = sr.ReadLine()) != null) {
 					string [] sParse = inline.Split(',');
 
-					// merge spaced company names
+					// merge company names that hold commas
 					for (int i = 9; i < sParse.Length; i++) {
 						sParse[8] += "," + sParse[i];
 					}
