@@ -110,7 +110,7 @@ namespace Tests
         [Fact]
         public void OptionsApplyLiveAndOnlyOkSaves()
         {
-            using (RegistryKey key = Registry.CurrentUser.OpenSubKey(RunKey, true))
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(RunKey))
             {
                 key.DeleteValue("TelnoTia", false);
             }
