@@ -258,6 +258,8 @@ namespace Tests
                 Assert.Equal(-3f, Get<float>(Get<Ticker>(form, "m_tickerStocks"), "m_fScrollOffset"));
                 Assert.Equal(-1.5f, Get<float>(Get<NewsTicker>(form, "m_tickerNews"), "m_fScrollOffset"));
                 WaitFor(() => OnUi(form, () => stock.Location.X) < fStockX + 7, "the strip to scroll on");
+                fNewsX = newsX();
+                WaitFor(() => newsX() != fNewsX, "the news strip to scroll on by itself");
             });
         }
 
