@@ -157,16 +157,10 @@ namespace Trading
 				while ((inline = sr.ReadLine()) != null) {
 					string [] sParse = inline.Split(',');
 
-					// merge company names that hold commas
-					for (int i = 9; i < sParse.Length; i++) {
-						sParse[8] += "," + sParse[i];
-					}
-
 					char [] ch = new char[1];
 					ch[0] = '"';
 
 					sParse[6] = sParse[6].Trim(ch);
-					m_sName = sParse[8].Trim(ch);
 
 					SnapshotPriceData pdLatest = new SnapshotPriceData();
 
@@ -187,19 +181,6 @@ namespace Trading
 							pdLatest.dClose = pdLatest.dAdjClose;
 							ulong.TryParse(sParse[4], out pdLatest.iVolume);
 							double.TryParse(sParse[5], out pdLatest.dPrevClose);
-
-							if (pdLatest.dHigh > m_dHigh) {
-								m_dHigh = pdLatest.dHigh;
-							}
-
-							if (pdLatest.dLow < m_dLow) {
-								m_dLow = pdLatest.dLow;
-							}
-
-							if (pdLatest.iVolume > m_iVolumeHigh) {
-								m_iVolumeHigh = pdLatest.iVolume;
-							}
-
 						} catch (Exception ex) {
 							pdLatest.sError = "Invalid Symbol Data";
 							Trace.WriteLine("YahooDataSource parsing error: " + ex.Message);
@@ -227,6 +208,11 @@ namespace Trading
 
 				sSplit = sr.ReadLine().Split(',');
 
+				// merge company names that hold commas
+				for (int i = 8; i < sSplit.Length; i++) {
+					sSplit[7] += "," + sSplit[i];
+				}
+
 				// 6, 7
 				ch[0] = '"';
 
@@ -247,8 +233,7 @@ namespace Trading
 					pdCurrent.dHigh   = Double.Parse(sSplit[1]);
 					pdCurrent.dLow    = Double.Parse(sSplit[2]);
 					pdCurrent.dAdjClose = pdCurrent.dClose  = Double.Parse(sSplit[3]);
-					// UInt32.Parse rejects volumes above about 4.29 billion.
-					pdCurrent.iVolume = UInt32.Parse(sSplit[4]);
+					pdCurrent.iVolume = UInt64.Parse(sSplit[4]);
 
 					m_listPriceData.Insert(0, pdCurrent);
 
@@ -288,7 +273,7 @@ namespace Trading
 				pd.dHigh   = Double.Parse(line[2]);
 				pd.dLow    = Double.Parse(line[3]);
 				pd.dClose  = Double.Parse(line[4]);
-				pd.iVolume = UInt32.Parse(line[5]);
+				pd.iVolume = UInt64.Parse(line[5]);
 				pd.dAdjClose = Double.Parse(line[6]);
 
 				m_listPriceData.Add(pd);	
