@@ -204,6 +204,14 @@ namespace Tests
                 TickerItem msft = StockItems(form)[0];
                 string sMsftPrice = PriceText(form, "MSFT");
                 EditSymbolsDlg dlg = OpenDialog<EditSymbolsDlg>(form, "Edit Symbols...");
+                OnUi(dlg, () => Get<TextBox>(dlg, "m_textSymbol").Text = "dell");
+                Click(dlg, "m_buttonAdd");
+                // Escape cancels the edits.
+                OnUi(dlg, () => typeof(Form).GetMethod("ProcessDialogKey", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(dlg, new object[] { Keys.Escape }));
+                WaitFor(() => !OnUi(form, () => dlg.Visible), "the dialog to close");
+                Assert.Equal(new[] { "MSFT", "IBM", "AAPL", "GE" }, SavedList("symbols.xml"));
+
+                dlg = OpenDialog<EditSymbolsDlg>(form, "Edit Symbols...");
                 Assert.NotNull(Get<Button>(dlg, "m_buttonUp").Image);
                 Assert.NotNull(Get<Button>(dlg, "m_buttonDown").Image);
 
@@ -261,6 +269,22 @@ namespace Tests
                 fNewsX = newsX();
                 WaitFor(() => newsX() != fNewsX, "the news strip to scroll on by itself");
             });
+        }
+
+        [Fact]
+        public void MouseHookPassesClicksOnWhenNoHandlerIsSet()
+        {
+            IntPtr hookStruct = System.Runtime.InteropServices.Marshal.AllocHGlobal(64);
+            try
+            {
+                // WM_LBUTTONDOWN with no OnLButtonDown handler goes on to the next hook.
+                Assert.Equal(IntPtr.Zero, typeof(MouseHook).GetMethod("HookCallback", BindingFlags.Static | BindingFlags.NonPublic)
+                    .Invoke(null, new object[] { 0, (IntPtr)0x201, hookStruct }));
+            }
+            finally
+            {
+                System.Runtime.InteropServices.Marshal.FreeHGlobal(hookStruct);
+            }
         }
 
         [Fact]

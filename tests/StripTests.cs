@@ -38,6 +38,11 @@ namespace Tests
                 WriteQuotes("UP,Up Co,Today,1,1,1,10.50,10.00,100");
                 ticker.Update(g);
                 Assert.Equal(sGone, PriceText(ticker, "GONE"));
+
+                // Laid out again from an on-screen leftmost item, the strip is as long as its items.
+                ticker.Items.ForEach(i => i.Location = new PointF(2000, 0));
+                ticker.RecalculateSizes(g);
+                Assert.Equal(ticker.Items.Sum(i => i.Size.Width + 15), Get<float>(ticker, "m_fEnd"), 2);
             }
         }
 
@@ -45,19 +50,25 @@ namespace Tests
         public void NewsStripGivesChannelTitleThenItemsAndSkipsFailedFeeds()
         {
             NewsTicker ticker = new NewsTicker(new Rectangle(0, 40, 800, 20));
+            File.WriteAllText(Path.Combine(WebData, "news.test", "page.html"), "<html><body>Not a feed");
             ticker.FeedURIs.Add("http://news.test/missing.xml");
+            ticker.FeedURIs.Add("http://news.test/page.html");
             ticker.FeedURIs.Add(FeedUri);
 
             using (Bitmap bitmap = new Bitmap(10, 10))
             using (Graphics g = Graphics.FromImage(bitmap))
             {
                 ticker.Update(g);
-            }
 
-            List<NewsTickerItem> items = Get<List<NewsTickerItem>>(ticker, "m_listItems");
-            Assert.Equal(new[] { "Test Channel", "First & story", "Second story" }, items.Select(i => i.Title));
-            Assert.Equal(new[] { Brushes.White, Brushes.Turquoise, Brushes.Turquoise }, items.Select(i => Get<Brush>(i, "m_color")));
-            Assert.True(items[1].Location.X > items[0].Location.X);
+                List<NewsTickerItem> items = Get<List<NewsTickerItem>>(ticker, "m_listItems");
+                Assert.Equal(new[] { "Test Channel", "First & story", "Second story" }, items.Select(i => i.Title));
+                Assert.Equal(new[] { Brushes.White, Brushes.Turquoise, Brushes.Turquoise }, items.Select(i => Get<Brush>(i, "m_color")));
+                Assert.True(items[1].Location.X > items[0].Location.X);
+
+                items.ForEach(i => i.Location = new PointF(2000, 0));
+                ticker.RecalculateSizes(g, null);
+                Assert.Equal(items.Sum(i => i.Size.Width + 15), Get<float>(ticker, "m_fEnd"), 2);
+            }
         }
     }
 }

@@ -146,7 +146,7 @@ namespace WindowsApplication1
             this.AcceptButton = this.m_buttonAdd;
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.CancelButton = this.m_buttonClose;
+            this.CancelButton = this.button1;
             this.ClientSize = new System.Drawing.Size(301, 260);
             this.Controls.Add(this.m_linkSymbolLookup);
             this.Controls.Add(this.m_buttonDown);

@@ -157,23 +157,23 @@ namespace WindowsApplication1
         }
 
         /// <summary>
-        /// The strip always spans the full working-area width from the left edge and is 60 px tall;
+        /// The strip always spans the full working-area width from its left edge and is 60 px tall;
         /// any Position other than "Top" places it at the bottom.
         /// </summary>
         void SetWindowDimensions()
         {
             this.Width = SystemInformation.WorkingArea.Width;
             this.Height = 60;
-            this.Left = 0;
+            this.Left = SystemInformation.WorkingArea.Left;
 
             String sPosition = m_config.GetValue("Position");
             switch(sPosition)
             {
                 case "Top":
-                    this.Top = 0;
+                    this.Top = SystemInformation.WorkingArea.Top;
                     break;
                 default:
-                    this.Top = SystemInformation.WorkingArea.Height - Height;
+                    this.Top = SystemInformation.WorkingArea.Bottom - Height;
                     break;
              }
         }
@@ -182,6 +182,7 @@ namespace WindowsApplication1
         Ticker m_tickerStocks;
         NewsTicker m_tickerNews;
         DateTime m_dateLastUpdate;
+        EventHandler m_handlerDisplaySettings;
 
         void Form1_Load(object sender, EventArgs e)
         {
@@ -190,7 +191,7 @@ namespace WindowsApplication1
             // Handle display settings changed immediately to move the display
             // rectangle back on onto the current display memory.
             //
-            Microsoft.Win32.SystemEvents.DisplaySettingsChanged += delegate(object o, EventArgs g)
+            Microsoft.Win32.SystemEvents.DisplaySettingsChanged += m_handlerDisplaySettings = delegate(object o, EventArgs g)
             {
                 Trace.WriteLine("OnDisplaySettingsChanged");
                 // When display changes, resize the window
@@ -390,6 +391,9 @@ namespace WindowsApplication1
         private void Form1_FormClosing(object sender, FormClosingEventArgs e)
         {
             KeyboardHook.UnsetHook();
+            m_timerScroll.Stop();
+            m_timerUpdatePrices.Stop();
+            Microsoft.Win32.SystemEvents.DisplaySettingsChanged -= m_handlerDisplaySettings;
         }
 
         private void MenuItemUpdateNow_Click(object sender, EventArgs e)
@@ -571,12 +575,12 @@ namespace WindowsApplication1
                 //
                 if (dlg.PositionBottom)
                 {
-                    this.Top = SystemInformation.WorkingArea.Height - Height;
+                    this.Top = SystemInformation.WorkingArea.Bottom - Height;
                     m_config.SetValue("Position", "Bottom");
                 }
                 else
                 {
-                    this.Top = 0;
+                    this.Top = SystemInformation.WorkingArea.Top;
                     m_config.SetValue("Position", "Top");
                 }
 

@@ -62,7 +62,7 @@ namespace WindowsApplication1
 
             foreach (string feed in m_listFeedURIs)
             {
-                // Only network errors are skipped per feed; other exceptions end the whole update.
+                // A feed that cannot be fetched or read is skipped; the others still load.
                 try
                 {
                     RssFeed newsFeed = new RssFeed();
@@ -70,7 +70,7 @@ namespace WindowsApplication1
 
                     listFeeds.Add(newsFeed);
                 }
-                catch (System.Net.WebException we)
+                catch (System.Exception we)
                 {
                     Trace.WriteLine(string.Format("GoogleNewsReader: Failed to load news feed from {0}: {1}", feed, we.Message));
                 }
@@ -86,7 +86,11 @@ namespace WindowsApplication1
                 m_listAdded = new List<string>();
             }
 
-            m_listAdded.Add(sURI);
+            // A feed removed since the last Save is still in the account: its removal is dropped.
+            if (m_listRemoved == null || !m_listRemoved.Remove(sURI))
+            {
+                m_listAdded.Add(sURI);
+            }
             // Added to the visible list at once so Update already loads it before Save.
             m_listFeedURIs.Add(sURI);
         }

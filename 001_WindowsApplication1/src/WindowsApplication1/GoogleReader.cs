@@ -31,7 +31,7 @@ namespace WindowsApplication1
 
         public List<string> GetFeedList()
         {
-            string sList = SendGetRequest("http://www.google.com/reader/api/0/subscription/list");
+            string sList = SendGetRequest("https://www.google.com/reader/api/0/subscription/list");
 
             XmlDocument doc = new XmlDocument();
             doc.LoadXml(sList);
@@ -52,8 +52,8 @@ namespace WindowsApplication1
 
         public void AddFeed(string sURI)
         {
-            string sResp = SendRequest("http://www.google.com/reader/api/0/subscription/edit",
-                            string.Format("ac=subscribe&s=feed/{0}&T={1}", sURI, m_sToken));
+            string sResp = SendRequest("https://www.google.com/reader/api/0/subscription/edit",
+                            string.Format("ac=subscribe&s=feed/{0}&T={1}", Uri.EscapeDataString(sURI), m_sToken));
 
             if (sResp == null)
             {
@@ -63,8 +63,8 @@ namespace WindowsApplication1
 
         public void DeleteFeed(string sURI)
         {
-            string sResp = SendRequest("http://www.google.com/reader/api/0/subscription/edit",
-                            string.Format("ac=unsubscribe&s=feed/{0}&T={1}", sURI, m_sToken));
+            string sResp = SendRequest("https://www.google.com/reader/api/0/subscription/edit",
+                            string.Format("ac=unsubscribe&s=feed/{0}&T={1}", Uri.EscapeDataString(sURI), m_sToken));
 
             if (sResp == null)
             {
@@ -88,7 +88,7 @@ namespace WindowsApplication1
             // The session id must be stored first, because the token request is authorised with
             // its cookie and auth header.
             GetSid();
-            m_sToken = SendGetRequest("http://www.google.com/reader/api/0/token");
+            m_sToken = SendGetRequest("https://www.google.com/reader/api/0/token");
         }
 
         void GetSid()

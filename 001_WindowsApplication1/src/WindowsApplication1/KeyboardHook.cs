@@ -172,12 +172,12 @@ namespace WindowsApplication1
                 {
                     case KeyboardMessages.WM_KEYDOWN:
                     case KeyboardMessages.WM_SYSKEYDOWN:
-                        fContinue = m_eventKeyDown((int)kbll.vkCode);
+                        fContinue = m_eventKeyDown?.Invoke((int)kbll.vkCode) ?? true;
                         break;
 
                     case KeyboardMessages.WM_KEYUP:
                     case KeyboardMessages.WM_SYSKEYUP:
-                        fContinue = m_eventKeyUp((int)kbll.vkCode);
+                        fContinue = m_eventKeyUp?.Invoke((int)kbll.vkCode) ?? true;
                         break;
                 }
             }

@@ -79,7 +79,7 @@ namespace WindowsApplication1
 
                     listFeeds.Add(newsFeed);
                 }
-                catch (System.Net.WebException we)
+                catch (Exception we)
                 {
                     Trace.WriteLine(string.Format("Failed to load news feed from {0}: {1}", feed, we.Message));
                 }

@@ -236,17 +236,17 @@ namespace WindowsApplication1
                         // With several subscribers, only the last handler's return value decides.
                         // Returning false makes the callback return 1, which stops the message
                         // reaching later hooks and windows. The point is in screen coordinates.
-                        fContinue = m_eventLButtonDown(new Point(mllh.pt.x, mllh.pt.y));
+                        fContinue = m_eventLButtonDown?.Invoke(new Point(mllh.pt.x, mllh.pt.y)) ?? true;
                         break;
 
                     case MouseHook.MouseMessages.WM_LBUTTONUP:
-                        fContinue = m_eventLButtonUp(new Point(mllh.pt.x, mllh.pt.y));
+                        fContinue = m_eventLButtonUp?.Invoke(new Point(mllh.pt.x, mllh.pt.y)) ?? true;
                         break;
 
                     case MouseMessages.WM_MOUSEMOVE:
                         // This fires for every movement anywhere on the desktop. Mouse input waits
                         // on this callback, so handlers must return quickly.
-                        fContinue = m_eventMouseMove(new Point(mllh.pt.x, mllh.pt.y));
+                        fContinue = m_eventMouseMove?.Invoke(new Point(mllh.pt.x, mllh.pt.y)) ?? true;
                         break;                
                 }
             }

@@ -360,8 +360,8 @@ namespace WindowsApplication1
             
             // Items are laid out in order from the leftmost, wrapping round the list, each
             // followed by a 15-pixel gap. For example, if UpdateSizes returns 100, 200 and 100
-            // starting from -75, the end moves -75 + 115 + 215 + 115 = 370, and adding 75 gives
-            // 445.
+            // starting from -75, the end moves -75 + 115 + 215 + 115 = 370, and taking away the
+            // start gives 445.
             m_fEnd = fLowest;
 
             // work our the rest from this offset 
@@ -375,7 +375,7 @@ namespace WindowsApplication1
             }
 
             // size if when we come back round to start ....
-            m_fEnd += Math.Abs(fLowest); 
+            m_fEnd -= fLowest; 
         }
 
         /// <summary>
@@ -392,8 +392,7 @@ namespace WindowsApplication1
             // go through all out news sources         
             foreach (string sUri in m_listFeedURIs)
             {
-                // Only WebException is caught here. Any other exception from a feed ends Update,
-                // and the current list stays in place.
+                // A feed that cannot be fetched or read is skipped; the others still show.
                 try
                 {
                     // gets whatever is out there 
@@ -412,7 +411,7 @@ namespace WindowsApplication1
                         listItems.Add(nti);
                     }                            
                 }
-                catch (WebException e)
+                catch (Exception e)
                 {
                     Trace.WriteLine(string.Format("Failed to load news feed from {0}: {1}", sUri, e.Message));
                 }

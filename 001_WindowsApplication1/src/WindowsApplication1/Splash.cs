@@ -261,23 +261,23 @@ namespace WindowsApplication1
         /// <param name="e">The event arguments</param>
         private void Splash_Load(object sender, EventArgs e)
         {
+            // create a timer with a tick event; the fade-out on close uses it too
+            m_timerFade = new System.Windows.Forms.Timer();
+            // Ticks of 50 ms with a step of 0.1 give a fade of about ten ticks, roughly half a
+            // second.
+            m_timerFade.Interval = 50;
+            m_timerFade.Tick += new EventHandler(FadeTimerEvent);
+
             // start the fade in 
             if (m_fFade == true)
             {
-                // create a timer with a tick event
-                m_timerFade = new System.Windows.Forms.Timer();
-                // Ticks of 50 ms with a step of 0.1 give a fade of about ten ticks, roughly half a
-                // second.
-                m_timerFade.Interval = 50;
-                m_timerFade.Tick += new EventHandler(FadeTimerEvent);
-
                 // start the timer
                 m_timerFade.Start();          
             }
 
-            // The form starts fully transparent so the fade timer can raise opacity from zero;
-            // this runs before the form is first shown.
-            Opacity = 0;
+            // With a fade the form starts fully transparent so the fade timer can raise opacity
+            // from zero; this runs before the form is first shown.
+            Opacity = m_fFade ? 0 : 1;
             TopMost = true;
         }
 
@@ -349,7 +349,14 @@ namespace WindowsApplication1
         {
             // iTimeout must be positive, since System.Timers.Timer rejects an interval of zero or
             // less. SynchronizingObject below routes Elapsed through this form, so CloseTimerEvent
-            // runs on the splash thread and may touch controls.
+            // runs on the splash thread and may touch controls. Calls from other threads are
+            // re-posted there too, so only that thread touches the close timer.
+            if (this.InvokeRequired)
+            {
+                this.BeginInvoke(new MethodInvoker(() => CloseSplash(iTimeout)));
+                return;
+            }
+
             Trace.WriteLine(string.Format("Closing splash. Timeout = {0}", iTimeout));
 
             // stop any existing close timer
@@ -400,9 +407,10 @@ namespace WindowsApplication1
                 Trace.WriteLine("Starting fade out timer");
 
                 // now the splash can be closed but only after the fade out is complete ..
-                m_dFadeInc = -m_dFadeInc;
-                // Negating the step turns the same fade timer into a fade-out. For example, 0.1
-                // becomes -0.1, and opacity falls from 1.0 to 0 in about ten ticks.
+                m_dFadeInc = -Math.Abs(m_dFadeInc);
+                // A negative step turns the same fade timer into a fade-out, also when a second
+                // click comes during it. For example, 0.1 becomes -0.1, and opacity falls from 1.0
+                // to 0 in about ten ticks.
                 m_timerFade.Start();
             }
             else
@@ -471,13 +479,14 @@ namespace WindowsApplication1
                 RectangleF rect = new RectangleF(10, 185, cx - 10, 104);
 
                 // create a format for the string
-                StringFormat sf = new StringFormat();
+                using (StringFormat sf = new StringFormat())
+                {
+                    // strings will be left aligned 
+                    sf.Alignment = StringAlignment.Near;
 
-                // strings will be left aligned 
-                sf.Alignment = StringAlignment.Near;
-
-                // draw the string in navy
-                g.DrawString(sText, font, Brushes.Navy, rect, sf);
+                    // draw the string in navy
+                    g.DrawString(sText, font, Brushes.Navy, rect, sf);
+                }
             }
         }
 

@@ -223,7 +223,9 @@ namespace WindowsApplication1
                     string sName = config.GetValue("DataSources/" + f.Name + "/name");
                     // The same argument list is passed to both the source and the store
                     // constructors.
-                    string[] sArguments = config.GetValue("DataSources/" + f.Name + "/args").Split(new char[] { ',' });
+                    // No args entry, or an empty one, means the parameterless constructors.
+                    string sArgs = config.GetValue("DataSources/" + f.Name + "/args");
+                    string[] sArguments = string.IsNullOrEmpty(sArgs) ? new string[0] : sArgs.Split(new char[] { ',' });
 
                     System.Reflection.Assembly assembly = System.Reflection.Assembly.LoadFrom(sFile);
                     object instance = Activator.CreateInstance(assembly.GetType(sSourceClass), sArguments);

@@ -32,9 +32,9 @@ namespace WindowsApplication1
         }
 
         /// <summary>
-        /// Adds the symbol and price widths, e.g. 40 + 120 gives 160.
+        /// Adds the symbol and price widths, e.g. 40 + 120 gives 160; the taller height counts.
         /// </summary>
-        public SizeF Size { get { return m_sizeSymbol + m_sizePrice; } }
+        public SizeF Size { get { return new SizeF(m_sizeSymbol.Width + m_sizePrice.Width, System.Math.Max(m_sizeSymbol.Height, m_sizePrice.Height)); } }
 
         public string Error
         {

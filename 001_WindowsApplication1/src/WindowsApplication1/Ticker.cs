@@ -36,8 +36,8 @@ namespace WindowsApplication1
 
         public SizeF Size
         {
-            // SizeF addition sums heights as well as widths. Only Width is meaningful here.
-            get { return m_sizeSymbol + m_sizePrice; }
+            // Symbol and price stand side by side: widths add, the taller height counts.
+            get { return new SizeF(m_sizeSymbol.Width + m_sizePrice.Width, Math.Max(m_sizeSymbol.Height, m_sizePrice.Height)); }
         }
 
         public string Symbol
@@ -439,9 +439,9 @@ namespace WindowsApplication1
                 j = (j + 1) % m_listItems.Count;
             }
 
-            // For a negative start, this turns the end position into the strip length. Example:
-            // start -75 with 500 px of items ends at 425, plus 75 gives 500.
-            m_fEnd += Math.Abs(fLowest);
+            // This turns the end position into the strip length. Example: start -75 with 500 px of
+            // items ends at 425, plus 75 gives 500.
+            m_fEnd -= fLowest;
         }
 
         public TickerItem FindBySymbol(string sSymbol)
