@@ -3,7 +3,7 @@
 # program's HTTP proxy, and runs the ticker under Mono (in Xvfb when there is no display).
 set -e
 here=$(cd "$(dirname "$0")" && pwd)
-app=$here/001_WindowsApplication1/src/WindowsApplication1/bin/Debug/net48
+app=$here/WindowsApplication1/bin/Debug/net48
 web=$here/stubs/WebServer/bin/Debug/net48/WebServer.exe
 [ -f "$app/WindowsApplication1.exe" ] && [ -f "$web" ] || dotnet build "$here/Ticker.slnx"
 
