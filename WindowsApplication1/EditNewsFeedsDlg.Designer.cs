@@ -30,12 +30,12 @@ namespace WindowsApplication1
         {
             this.m_buttonAdd = new System.Windows.Forms.Button();
             this.m_buttonRemove = new System.Windows.Forms.Button();
-            this.label1 = new System.Windows.Forms.Label();
-            this.m_buttonClose = new System.Windows.Forms.Button();
+            this.m_labelFeeds = new System.Windows.Forms.Label();
+            this.m_buttonOK = new System.Windows.Forms.Button();
             this.m_textFeed = new System.Windows.Forms.TextBox();
             this.m_listFeeds = new System.Windows.Forms.ListView();
             this.m_columnFeed = new System.Windows.Forms.ColumnHeader();
-            this.button1 = new System.Windows.Forms.Button();
+            this.m_buttonCancel = new System.Windows.Forms.Button();
             this.SuspendLayout();
             // 
             // m_buttonAdd
@@ -59,24 +59,24 @@ namespace WindowsApplication1
             this.m_buttonRemove.UseVisualStyleBackColor = true;
             this.m_buttonRemove.Click += new System.EventHandler(this.m_buttonRemove_Click);
             // 
-            // label1
+            // m_labelFeeds
             // 
-            this.label1.AutoSize = true;
-            this.label1.Location = new System.Drawing.Point(5, 10);
-            this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(64, 13);
-            this.label1.TabIndex = 0;
-            this.label1.Text = "News Feeds";
+            this.m_labelFeeds.AutoSize = true;
+            this.m_labelFeeds.Location = new System.Drawing.Point(5, 10);
+            this.m_labelFeeds.Name = "m_labelFeeds";
+            this.m_labelFeeds.Size = new System.Drawing.Size(64, 13);
+            this.m_labelFeeds.TabIndex = 0;
+            this.m_labelFeeds.Text = "News Feeds";
             // 
-            // m_buttonClose
+            // m_buttonOK
             // 
-            this.m_buttonClose.DialogResult = System.Windows.Forms.DialogResult.OK;
-            this.m_buttonClose.Location = new System.Drawing.Point(268, 225);
-            this.m_buttonClose.Name = "m_buttonClose";
-            this.m_buttonClose.Size = new System.Drawing.Size(57, 23);
-            this.m_buttonClose.TabIndex = 5;
-            this.m_buttonClose.Text = "OK";
-            this.m_buttonClose.UseVisualStyleBackColor = true;
+            this.m_buttonOK.DialogResult = System.Windows.Forms.DialogResult.OK;
+            this.m_buttonOK.Location = new System.Drawing.Point(268, 225);
+            this.m_buttonOK.Name = "m_buttonOK";
+            this.m_buttonOK.Size = new System.Drawing.Size(57, 23);
+            this.m_buttonOK.TabIndex = 5;
+            this.m_buttonOK.Text = "OK";
+            this.m_buttonOK.UseVisualStyleBackColor = true;
             // 
             // m_textFeed
             // 
@@ -104,28 +104,28 @@ namespace WindowsApplication1
             // 
             this.m_columnFeed.Width = 296;
             // 
-            // button1
+            // m_buttonCancel
             // 
-            this.button1.DialogResult = System.Windows.Forms.DialogResult.Cancel;
-            this.button1.Location = new System.Drawing.Point(331, 225);
-            this.button1.Name = "button1";
-            this.button1.Size = new System.Drawing.Size(57, 23);
-            this.button1.TabIndex = 6;
-            this.button1.Text = "Cancel";
-            this.button1.UseVisualStyleBackColor = true;
+            this.m_buttonCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+            this.m_buttonCancel.Location = new System.Drawing.Point(331, 225);
+            this.m_buttonCancel.Name = "m_buttonCancel";
+            this.m_buttonCancel.Size = new System.Drawing.Size(57, 23);
+            this.m_buttonCancel.TabIndex = 6;
+            this.m_buttonCancel.Text = "Cancel";
+            this.m_buttonCancel.UseVisualStyleBackColor = true;
             // 
             // EditNewsFeedsDlg
             // 
             this.AcceptButton = this.m_buttonAdd;
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.CancelButton = this.button1;
+            this.CancelButton = this.m_buttonCancel;
             this.ClientSize = new System.Drawing.Size(401, 260);
-            this.Controls.Add(this.button1);
+            this.Controls.Add(this.m_buttonCancel);
             this.Controls.Add(this.m_listFeeds);
             this.Controls.Add(this.m_textFeed);
-            this.Controls.Add(this.m_buttonClose);
-            this.Controls.Add(this.label1);
+            this.Controls.Add(this.m_buttonOK);
+            this.Controls.Add(this.m_labelFeeds);
             this.Controls.Add(this.m_buttonRemove);
             this.Controls.Add(this.m_buttonAdd);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
@@ -143,11 +143,11 @@ namespace WindowsApplication1
 
         private System.Windows.Forms.Button m_buttonAdd;
         private System.Windows.Forms.Button m_buttonRemove;
-        private System.Windows.Forms.Label label1;
-        private System.Windows.Forms.Button m_buttonClose;
+        private System.Windows.Forms.Label m_labelFeeds;
+        private System.Windows.Forms.Button m_buttonOK;
         private System.Windows.Forms.TextBox m_textFeed;
         private System.Windows.Forms.ListView m_listFeeds;
         private System.Windows.Forms.ColumnHeader m_columnFeed;
-        private System.Windows.Forms.Button button1;
+        private System.Windows.Forms.Button m_buttonCancel;
     }
 }

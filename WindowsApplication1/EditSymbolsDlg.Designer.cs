@@ -31,11 +31,11 @@ namespace WindowsApplication1
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(EditSymbolsDlg));
             this.m_buttonAdd = new System.Windows.Forms.Button();
             this.m_buttonRemove = new System.Windows.Forms.Button();
-            this.label1 = new System.Windows.Forms.Label();
-            this.m_buttonClose = new System.Windows.Forms.Button();
+            this.m_labelSymbols = new System.Windows.Forms.Label();
+            this.m_buttonOK = new System.Windows.Forms.Button();
             this.m_textSymbol = new System.Windows.Forms.TextBox();
             this.m_listSymbols = new System.Windows.Forms.ListBox();
-            this.button1 = new System.Windows.Forms.Button();
+            this.m_buttonCancel = new System.Windows.Forms.Button();
             this.m_buttonUp = new System.Windows.Forms.Button();
             this.m_buttonDown = new System.Windows.Forms.Button();
             this.m_linkSymbolLookup = new System.Windows.Forms.LinkLabel();
@@ -62,24 +62,24 @@ namespace WindowsApplication1
             this.m_buttonRemove.UseVisualStyleBackColor = true;
             this.m_buttonRemove.Click += new System.EventHandler(this.m_buttonRemove_Click);
             // 
-            // label1
+            // m_labelSymbols
             // 
-            this.label1.AutoSize = true;
-            this.label1.Location = new System.Drawing.Point(5, 10);
-            this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(46, 13);
-            this.label1.TabIndex = 0;
-            this.label1.Text = "Symbols";
+            this.m_labelSymbols.AutoSize = true;
+            this.m_labelSymbols.Location = new System.Drawing.Point(5, 10);
+            this.m_labelSymbols.Name = "m_labelSymbols";
+            this.m_labelSymbols.Size = new System.Drawing.Size(46, 13);
+            this.m_labelSymbols.TabIndex = 0;
+            this.m_labelSymbols.Text = "Symbols";
             // 
-            // m_buttonClose
+            // m_buttonOK
             // 
-            this.m_buttonClose.DialogResult = System.Windows.Forms.DialogResult.OK;
-            this.m_buttonClose.Location = new System.Drawing.Point(168, 225);
-            this.m_buttonClose.Name = "m_buttonClose";
-            this.m_buttonClose.Size = new System.Drawing.Size(57, 23);
-            this.m_buttonClose.TabIndex = 5;
-            this.m_buttonClose.Text = "OK";
-            this.m_buttonClose.UseVisualStyleBackColor = true;
+            this.m_buttonOK.DialogResult = System.Windows.Forms.DialogResult.OK;
+            this.m_buttonOK.Location = new System.Drawing.Point(168, 225);
+            this.m_buttonOK.Name = "m_buttonOK";
+            this.m_buttonOK.Size = new System.Drawing.Size(57, 23);
+            this.m_buttonOK.TabIndex = 5;
+            this.m_buttonOK.Text = "OK";
+            this.m_buttonOK.UseVisualStyleBackColor = true;
             // 
             // m_textSymbol
             // 
@@ -98,15 +98,15 @@ namespace WindowsApplication1
             this.m_listSymbols.TabIndex = 3;
             this.m_listSymbols.SelectedIndexChanged += new System.EventHandler(this.m_listSymbols_SelectedIndexChanged);
             // 
-            // button1
+            // m_buttonCancel
             // 
-            this.button1.DialogResult = System.Windows.Forms.DialogResult.Cancel;
-            this.button1.Location = new System.Drawing.Point(231, 225);
-            this.button1.Name = "button1";
-            this.button1.Size = new System.Drawing.Size(57, 23);
-            this.button1.TabIndex = 6;
-            this.button1.Text = "Cancel";
-            this.button1.UseVisualStyleBackColor = true;
+            this.m_buttonCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+            this.m_buttonCancel.Location = new System.Drawing.Point(231, 225);
+            this.m_buttonCancel.Name = "m_buttonCancel";
+            this.m_buttonCancel.Size = new System.Drawing.Size(57, 23);
+            this.m_buttonCancel.TabIndex = 6;
+            this.m_buttonCancel.Text = "Cancel";
+            this.m_buttonCancel.UseVisualStyleBackColor = true;
             // 
             // m_buttonUp
             // 
@@ -146,16 +146,16 @@ namespace WindowsApplication1
             this.AcceptButton = this.m_buttonAdd;
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.CancelButton = this.button1;
+            this.CancelButton = this.m_buttonCancel;
             this.ClientSize = new System.Drawing.Size(301, 260);
             this.Controls.Add(this.m_linkSymbolLookup);
             this.Controls.Add(this.m_buttonDown);
             this.Controls.Add(this.m_buttonUp);
-            this.Controls.Add(this.button1);
+            this.Controls.Add(this.m_buttonCancel);
             this.Controls.Add(this.m_listSymbols);
             this.Controls.Add(this.m_textSymbol);
-            this.Controls.Add(this.m_buttonClose);
-            this.Controls.Add(this.label1);
+            this.Controls.Add(this.m_buttonOK);
+            this.Controls.Add(this.m_labelSymbols);
             this.Controls.Add(this.m_buttonRemove);
             this.Controls.Add(this.m_buttonAdd);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
@@ -173,11 +173,11 @@ namespace WindowsApplication1
 
         private System.Windows.Forms.Button m_buttonAdd;
         private System.Windows.Forms.Button m_buttonRemove;
-        private System.Windows.Forms.Label label1;
-        private System.Windows.Forms.Button m_buttonClose;
+        private System.Windows.Forms.Label m_labelSymbols;
+        private System.Windows.Forms.Button m_buttonOK;
         private System.Windows.Forms.TextBox m_textSymbol;
         private System.Windows.Forms.ListBox m_listSymbols;
-        private System.Windows.Forms.Button button1;
+        private System.Windows.Forms.Button m_buttonCancel;
         private System.Windows.Forms.Button m_buttonUp;
         private System.Windows.Forms.Button m_buttonDown;
         private System.Windows.Forms.LinkLabel m_linkSymbolLookup;

@@ -33,9 +33,9 @@ namespace WindowsApplication1
             this.MenuItemEditSymbols = new System.Windows.Forms.ToolStripMenuItem();
             this.MenuItemEditNews = new System.Windows.Forms.ToolStripMenuItem();
             this.MenuItemOptions = new System.Windows.Forms.ToolStripMenuItem();
-            this.toolStripSeparator2 = new System.Windows.Forms.ToolStripSeparator();
+            this.MenuSeparatorBuyNow = new System.Windows.Forms.ToolStripSeparator();
             this.MenuItemBuyNow = new System.Windows.Forms.ToolStripMenuItem();
-            this.toolStripSeparator1 = new System.Windows.Forms.ToolStripSeparator();
+            this.MenuSeparatorExit = new System.Windows.Forms.ToolStripSeparator();
             this.MenuItemExit = new System.Windows.Forms.ToolStripMenuItem();
             this.m_notifyIcon = new System.Windows.Forms.NotifyIcon(this.components);
             this.m_contextMenu.SuspendLayout();
@@ -48,9 +48,9 @@ namespace WindowsApplication1
             this.MenuItemEditSymbols,
             this.MenuItemEditNews,
             this.MenuItemOptions,
-            this.toolStripSeparator2,
+            this.MenuSeparatorBuyNow,
             this.MenuItemBuyNow,
-            this.toolStripSeparator1,
+            this.MenuSeparatorExit,
             this.MenuItemExit});
             this.m_contextMenu.Name = "m_contextMenu";
             this.m_contextMenu.ShowImageMargin = false;
@@ -84,10 +84,10 @@ namespace WindowsApplication1
             this.MenuItemOptions.Text = "Options...";
             this.MenuItemOptions.Click += new System.EventHandler(this.MenuItemOptions_Click);
             // 
-            // toolStripSeparator2
+            // MenuSeparatorBuyNow
             // 
-            this.toolStripSeparator2.Name = "toolStripSeparator2";
-            this.toolStripSeparator2.Size = new System.Drawing.Size(140, 6);
+            this.MenuSeparatorBuyNow.Name = "MenuSeparatorBuyNow";
+            this.MenuSeparatorBuyNow.Size = new System.Drawing.Size(140, 6);
             // 
             // MenuItemBuyNow
             // 
@@ -97,10 +97,10 @@ namespace WindowsApplication1
             this.MenuItemBuyNow.Text = "Buy Now...";
             this.MenuItemBuyNow.Click += new System.EventHandler(this.MenuItemBuyNow_Click);
             // 
-            // toolStripSeparator1
+            // MenuSeparatorExit
             // 
-            this.toolStripSeparator1.Name = "toolStripSeparator1";
-            this.toolStripSeparator1.Size = new System.Drawing.Size(140, 6);
+            this.MenuSeparatorExit.Name = "MenuSeparatorExit";
+            this.MenuSeparatorExit.Size = new System.Drawing.Size(140, 6);
             // 
             // MenuItemExit
             // 
@@ -150,12 +150,12 @@ namespace WindowsApplication1
 
         private System.Windows.Forms.ContextMenuStrip m_contextMenu;
         private System.Windows.Forms.ToolStripMenuItem MenuItemExit;
-        private System.Windows.Forms.ToolStripSeparator toolStripSeparator1;
+        private System.Windows.Forms.ToolStripSeparator MenuSeparatorExit;
         private System.Windows.Forms.ToolStripMenuItem MenuItemEditSymbols;
         private System.Windows.Forms.ToolStripMenuItem MenuItemUpdateNow;
         private System.Windows.Forms.ToolStripMenuItem MenuItemOptions;
         private System.Windows.Forms.ToolStripMenuItem MenuItemEditNews;
-        private System.Windows.Forms.ToolStripSeparator toolStripSeparator2;
+        private System.Windows.Forms.ToolStripSeparator MenuSeparatorBuyNow;
         private System.Windows.Forms.ToolStripMenuItem MenuItemBuyNow;
         private System.Windows.Forms.NotifyIcon m_notifyIcon;
     }

@@ -278,7 +278,7 @@ namespace WindowsApplication1
             if (Licensing.LicenseManager.Instance().State == LicenseState.Licensed)
             {
                 m_contextMenu.Items.Remove(MenuItemBuyNow);
-                m_contextMenu.Items.Remove(toolStripSeparator2);
+                m_contextMenu.Items.Remove(MenuSeparatorBuyNow);
             }
         }
 

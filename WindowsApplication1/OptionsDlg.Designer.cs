@@ -28,19 +28,19 @@ namespace WindowsApplication1
         /// </summary>
         private void InitializeComponent()
         {
-            this.label1 = new System.Windows.Forms.Label();
+            this.m_labelTransparency = new System.Windows.Forms.Label();
             this.m_trackTransparency = new System.Windows.Forms.TrackBar();
             this.m_checkClickThrough = new System.Windows.Forms.CheckBox();
             this.m_checkAlwaysOnTop = new System.Windows.Forms.CheckBox();
             this.m_checkLaunchAtStartup = new System.Windows.Forms.CheckBox();
-            this.label2 = new System.Windows.Forms.Label();
+            this.m_labelPosition = new System.Windows.Forms.Label();
             this.m_radioTop = new System.Windows.Forms.RadioButton();
             this.m_radioBottom = new System.Windows.Forms.RadioButton();
-            this.label3 = new System.Windows.Forms.Label();
+            this.m_labelUpdateInterval = new System.Windows.Forms.Label();
             this.m_numericUpdateInterval = new System.Windows.Forms.NumericUpDown();
-            this.label4 = new System.Windows.Forms.Label();
+            this.m_labelScrollStocks = new System.Windows.Forms.Label();
             this.m_numericScrollStocks = new System.Windows.Forms.NumericUpDown();
-            this.label5 = new System.Windows.Forms.Label();
+            this.m_labelScrollNews = new System.Windows.Forms.Label();
             this.m_numericScrollNews = new System.Windows.Forms.NumericUpDown();
             this.m_buttonStocksFont = new System.Windows.Forms.Button();
             this.m_buttonNewsFont = new System.Windows.Forms.Button();
@@ -52,14 +52,14 @@ namespace WindowsApplication1
             ((System.ComponentModel.ISupportInitialize)(this.m_numericScrollNews)).BeginInit();
             this.SuspendLayout();
             // 
-            // label1
+            // m_labelTransparency
             // 
-            this.label1.AutoSize = true;
-            this.label1.Location = new System.Drawing.Point(5, 10);
-            this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(72, 13);
-            this.label1.Text = "Transparency";
-            this.label1.TabIndex = 0;
+            this.m_labelTransparency.AutoSize = true;
+            this.m_labelTransparency.Location = new System.Drawing.Point(5, 10);
+            this.m_labelTransparency.Name = "m_labelTransparency";
+            this.m_labelTransparency.Size = new System.Drawing.Size(72, 13);
+            this.m_labelTransparency.Text = "Transparency";
+            this.m_labelTransparency.TabIndex = 0;
             // 
             // m_trackTransparency
             // 
@@ -103,14 +103,14 @@ namespace WindowsApplication1
             this.m_checkLaunchAtStartup.UseVisualStyleBackColor = true;
             this.m_checkLaunchAtStartup.TabIndex = 4;
             // 
-            // label2
+            // m_labelPosition
             // 
-            this.label2.AutoSize = true;
-            this.label2.Location = new System.Drawing.Point(160, 77);
-            this.label2.Name = "label2";
-            this.label2.Size = new System.Drawing.Size(44, 13);
-            this.label2.Text = "Position";
-            this.label2.TabIndex = 5;
+            this.m_labelPosition.AutoSize = true;
+            this.m_labelPosition.Location = new System.Drawing.Point(160, 77);
+            this.m_labelPosition.Name = "m_labelPosition";
+            this.m_labelPosition.Size = new System.Drawing.Size(44, 13);
+            this.m_labelPosition.Text = "Position";
+            this.m_labelPosition.TabIndex = 5;
             // 
             // m_radioTop
             // 
@@ -132,14 +132,14 @@ namespace WindowsApplication1
             this.m_radioBottom.UseVisualStyleBackColor = true;
             this.m_radioBottom.TabIndex = 7;
             // 
-            // label3
+            // m_labelUpdateInterval
             // 
-            this.label3.AutoSize = true;
-            this.label3.Location = new System.Drawing.Point(5, 152);
-            this.label3.Name = "label3";
-            this.label3.Size = new System.Drawing.Size(118, 13);
-            this.label3.Text = "Update every (minutes)";
-            this.label3.TabIndex = 8;
+            this.m_labelUpdateInterval.AutoSize = true;
+            this.m_labelUpdateInterval.Location = new System.Drawing.Point(5, 152);
+            this.m_labelUpdateInterval.Name = "m_labelUpdateInterval";
+            this.m_labelUpdateInterval.Size = new System.Drawing.Size(118, 13);
+            this.m_labelUpdateInterval.Text = "Update every (minutes)";
+            this.m_labelUpdateInterval.TabIndex = 8;
             // 
             // m_numericUpdateInterval
             // 
@@ -150,14 +150,14 @@ namespace WindowsApplication1
             this.m_numericUpdateInterval.Size = new System.Drawing.Size(60, 20);
             this.m_numericUpdateInterval.TabIndex = 9;
             // 
-            // label4
+            // m_labelScrollStocks
             // 
-            this.label4.AutoSize = true;
-            this.label4.Location = new System.Drawing.Point(5, 178);
-            this.label4.Name = "label4";
-            this.label4.Size = new System.Drawing.Size(99, 13);
-            this.label4.Text = "Stocks scroll speed";
-            this.label4.TabIndex = 10;
+            this.m_labelScrollStocks.AutoSize = true;
+            this.m_labelScrollStocks.Location = new System.Drawing.Point(5, 178);
+            this.m_labelScrollStocks.Name = "m_labelScrollStocks";
+            this.m_labelScrollStocks.Size = new System.Drawing.Size(99, 13);
+            this.m_labelScrollStocks.Text = "Stocks scroll speed";
+            this.m_labelScrollStocks.TabIndex = 10;
             // 
             // m_numericScrollStocks
             // 
@@ -171,14 +171,14 @@ namespace WindowsApplication1
             this.m_numericScrollStocks.TabIndex = 11;
             this.m_numericScrollStocks.ValueChanged += new System.EventHandler(this.m_numericScrollStocks_ValueChanged);
             // 
-            // label5
+            // m_labelScrollNews
             // 
-            this.label5.AutoSize = true;
-            this.label5.Location = new System.Drawing.Point(5, 204);
-            this.label5.Name = "label5";
-            this.label5.Size = new System.Drawing.Size(93, 13);
-            this.label5.Text = "News scroll speed";
-            this.label5.TabIndex = 12;
+            this.m_labelScrollNews.AutoSize = true;
+            this.m_labelScrollNews.Location = new System.Drawing.Point(5, 204);
+            this.m_labelScrollNews.Name = "m_labelScrollNews";
+            this.m_labelScrollNews.Size = new System.Drawing.Size(93, 13);
+            this.m_labelScrollNews.Text = "News scroll speed";
+            this.m_labelScrollNews.TabIndex = 12;
             // 
             // m_numericScrollNews
             // 
@@ -244,19 +244,19 @@ namespace WindowsApplication1
             this.Controls.Add(this.m_buttonNewsFont);
             this.Controls.Add(this.m_buttonStocksFont);
             this.Controls.Add(this.m_numericScrollNews);
-            this.Controls.Add(this.label5);
+            this.Controls.Add(this.m_labelScrollNews);
             this.Controls.Add(this.m_numericScrollStocks);
-            this.Controls.Add(this.label4);
+            this.Controls.Add(this.m_labelScrollStocks);
             this.Controls.Add(this.m_numericUpdateInterval);
-            this.Controls.Add(this.label3);
+            this.Controls.Add(this.m_labelUpdateInterval);
             this.Controls.Add(this.m_radioBottom);
             this.Controls.Add(this.m_radioTop);
-            this.Controls.Add(this.label2);
+            this.Controls.Add(this.m_labelPosition);
             this.Controls.Add(this.m_checkLaunchAtStartup);
             this.Controls.Add(this.m_checkAlwaysOnTop);
             this.Controls.Add(this.m_checkClickThrough);
             this.Controls.Add(this.m_trackTransparency);
-            this.Controls.Add(this.label1);
+            this.Controls.Add(this.m_labelTransparency);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
             this.MaximizeBox = false;
             this.MinimizeBox = false;
@@ -274,19 +274,19 @@ namespace WindowsApplication1
 
         #endregion
 
-        private System.Windows.Forms.Label label1;
+        private System.Windows.Forms.Label m_labelTransparency;
         private System.Windows.Forms.TrackBar m_trackTransparency;
         private System.Windows.Forms.CheckBox m_checkClickThrough;
         private System.Windows.Forms.CheckBox m_checkAlwaysOnTop;
         private System.Windows.Forms.CheckBox m_checkLaunchAtStartup;
-        private System.Windows.Forms.Label label2;
+        private System.Windows.Forms.Label m_labelPosition;
         private System.Windows.Forms.RadioButton m_radioTop;
         private System.Windows.Forms.RadioButton m_radioBottom;
-        private System.Windows.Forms.Label label3;
+        private System.Windows.Forms.Label m_labelUpdateInterval;
         private System.Windows.Forms.NumericUpDown m_numericUpdateInterval;
-        private System.Windows.Forms.Label label4;
+        private System.Windows.Forms.Label m_labelScrollStocks;
         private System.Windows.Forms.NumericUpDown m_numericScrollStocks;
-        private System.Windows.Forms.Label label5;
+        private System.Windows.Forms.Label m_labelScrollNews;
         private System.Windows.Forms.NumericUpDown m_numericScrollNews;
         private System.Windows.Forms.Button m_buttonStocksFont;
         private System.Windows.Forms.Button m_buttonNewsFont;

@@ -130,7 +130,7 @@ namespace WindowsApplication1
             this.m_linkWebSite.TabStop = true;
             this.m_linkWebSite.Text = "EliteTicker Web Site";
             this.m_linkWebSite.Visible = false;
-            this.m_linkWebSite.LinkClicked += new LinkLabelLinkClickedEventHandler(this.linkLabel1_LinkClicked);
+            this.m_linkWebSite.LinkClicked += new LinkLabelLinkClickedEventHandler(this.m_linkWebSite_LinkClicked);
             // 
             // m_linkEmail
             // 
@@ -144,7 +144,7 @@ namespace WindowsApplication1
             this.m_linkEmail.TabStop = true;
             this.m_linkEmail.Text = "Email us";
             this.m_linkEmail.Visible = false;
-            this.m_linkEmail.LinkClicked += new LinkLabelLinkClickedEventHandler(this.linkLabel2_LinkClicked);
+            this.m_linkEmail.LinkClicked += new LinkLabelLinkClickedEventHandler(this.m_linkEmail_LinkClicked);
             // 
             // m_textProductCode
             // 
@@ -519,11 +519,11 @@ namespace WindowsApplication1
         }
 
         /// <summary>
-        /// Handles the LinkClicked event of the linkLabel1 control.
+        /// Handles the LinkClicked event of the m_linkWebSite control.
         /// </summary>
         /// <param name="sender">The source of the event.</param>
         /// <param name="e">The <see cref="System.Windows.Forms.LinkLabelLinkClickedEventArgs"/> instance containing the event data.</param>
-        private void linkLabel1_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
+        private void m_linkWebSite_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
             Trace.WriteLine(string.Format("Launching website {0}", Thread.CurrentThread.ManagedThreadId));
 
@@ -538,11 +538,11 @@ namespace WindowsApplication1
         }
 
         /// <summary>
-        /// Handles the LinkClicked event of the linkLabel2 control.
+        /// Handles the LinkClicked event of the m_linkEmail control.
         /// </summary>
         /// <param name="sender">The source of the event.</param>
         /// <param name="e">The <see cref="System.Windows.Forms.LinkLabelLinkClickedEventArgs"/> instance containing the event data.</param>
-        private void linkLabel2_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
+        private void m_linkEmail_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
             Trace.WriteLine("Launching email");
 

@@ -171,7 +171,7 @@ namespace Tests
                 EditNewsFeedsDlg dlg = OpenDialog<EditNewsFeedsDlg>(form, "Edit News Feeds...");
                 OnUi(dlg, () => Get<TextBox>(dlg, "m_textFeed").Text = sOther);
                 Click(dlg, "m_buttonAdd");
-                Click(dlg, "button1");
+                Click(dlg, "m_buttonCancel");
                 WaitFor(() => !OnUi(form, () => dlg.Visible), "the dialog to close");
                 Assert.Equal(new[] { FeedUri }, SavedList("news.xml"));
 
@@ -188,7 +188,7 @@ namespace Tests
                 OnUi(dlg, () => list.Items[0].Selected = true);
                 Assert.True(OnUi(dlg, () => remove.Enabled));
                 Click(dlg, "m_buttonRemove");
-                Click(dlg, "m_buttonClose");
+                Click(dlg, "m_buttonOK");
                 WaitFor(() => !OnUi(form, () => dlg.Visible), "the dialog to close");
 
                 Assert.Equal(new[] { sOther, sThird }, SavedList("news.xml"));
@@ -227,7 +227,7 @@ namespace Tests
                 Click(dlg, "m_buttonUp");
                 OnUi(dlg, () => list.SelectedIndex = 0);
                 Click(dlg, "m_buttonDown");
-                Click(dlg, "m_buttonClose");
+                Click(dlg, "m_buttonOK");
                 WaitFor(() => !OnUi(form, () => dlg.Visible), "the dialog to close");
 
                 string[] expected = { "AAPL", "MSFT", "DELL", "GE" };
