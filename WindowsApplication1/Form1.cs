@@ -99,10 +99,9 @@ namespace WindowsApplication1
             // Invalidate the ticker window to redraw with the new scrolling items
             //
             Rectangle rect = ClientRectangle;
-            Rectangle rectStocks = m_tickerStocks.ViewRect;
 
             // If they are dragging to scroll, ignore the other rect
-            if (rectStocks.Contains(m_ptClick))
+            if (m_tickerStocks.ViewRect.Contains(m_ptClick))
             {
                 rect = m_tickerNews.ViewRect;
             }
@@ -191,7 +190,7 @@ namespace WindowsApplication1
             // Handle display settings changed immediately to move the display
             // rectangle back on onto the current display memory.
             //
-            Microsoft.Win32.SystemEvents.DisplaySettingsChanged += m_handlerDisplaySettings = delegate(object o, EventArgs g)
+            Microsoft.Win32.SystemEvents.DisplaySettingsChanged += m_handlerDisplaySettings = delegate(object o, EventArgs args)
             {
                 Trace.WriteLine("OnDisplaySettingsChanged");
                 // When display changes, resize the window
@@ -300,7 +299,7 @@ namespace WindowsApplication1
         {
             // Restores only once both keys are up, so releasing one of the pair keeps the
             // temporary state.
-            if ((!KeyState.TestKey((uint)Keys.ControlKey) && !KeyState.TestKey((uint)Keys.ShiftKey)))
+            if (!KeyState.TestKey((uint)Keys.ControlKey) && !KeyState.TestKey((uint)Keys.ShiftKey))
             {
                 SetClickThrough(m_fClickThrough);
             }
@@ -427,8 +426,7 @@ namespace WindowsApplication1
 
                 Rectangle rect = new Rectangle();
 
-                Rectangle rectStocks = m_tickerStocks.ViewRect;
-                if (rectStocks.Contains(m_ptClick))
+                if (m_tickerStocks.ViewRect.Contains(m_ptClick))
                 {
                     rect = m_tickerStocks.ViewRect;
                     m_tickerStocks.Offset = (m_ptDragCurrent.X - m_ptDragLast.X);
@@ -464,8 +462,7 @@ namespace WindowsApplication1
 
         private void Form1_MouseDoubleClick(object sender, MouseEventArgs e)
         {
-            Rectangle rect = m_tickerStocks.ViewRect;
-            if (rect.Contains(e.Location))
+            if (m_tickerStocks.ViewRect.Contains(e.Location))
             {
                 m_tickerStocks.Activate(e.Location);
             }

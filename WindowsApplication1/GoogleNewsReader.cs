@@ -70,9 +70,9 @@ namespace WindowsApplication1
 
                     listFeeds.Add(newsFeed);
                 }
-                catch (System.Exception we)
+                catch (System.Exception e)
                 {
-                    Trace.WriteLine(string.Format("GoogleNewsReader: Failed to load news feed from {0}: {1}", feed, we.Message));
+                    Trace.WriteLine(string.Format("GoogleNewsReader: Failed to load news feed from {0}: {1}", feed, e.Message));
                 }
             }
 

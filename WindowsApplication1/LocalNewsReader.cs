@@ -79,9 +79,9 @@ namespace WindowsApplication1
 
                     listFeeds.Add(newsFeed);
                 }
-                catch (Exception we)
+                catch (Exception e)
                 {
-                    Trace.WriteLine(string.Format("Failed to load news feed from {0}: {1}", feed, we.Message));
+                    Trace.WriteLine(string.Format("Failed to load news feed from {0}: {1}", feed, e.Message));
                 }
             }
 

@@ -444,7 +444,7 @@ namespace WindowsApplication1
             RecalculateSizes(g, listItems);
 
             // and finally swizzle the old and new memebr items over in a thread-safe way
-            Interlocked.Exchange<List<NewsTickerItem>>(ref m_listItems, listItems);
+            Interlocked.Exchange(ref m_listItems, listItems);
         }
 
         /// <summary>

@@ -529,7 +529,7 @@ namespace WindowsApplication1
 
             // The link is launched on a pool thread, so starting it does not stall the splash
             // thread's message loop.
-            ThreadPool.QueueUserWorkItem(g =>
+            ThreadPool.QueueUserWorkItem(state =>
                 {     
                     Process.Start(Properties.Resources.PurchaseURL + Licensing.LicenseManager.Instance().Data.UniqueId);               
                 });

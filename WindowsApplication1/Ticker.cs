@@ -399,8 +399,7 @@ namespace WindowsApplication1
             int i, j;
             for (i = 0; i < m_listItems.Count; i++)
             {
-                PointF ptLoc = m_listItems[i].Location;
-                if (ptLoc.X < fLowest)
+                if (m_listItems[i].Location.X < fLowest)
                 {
                     fLowest = m_listItems[i].Location.X;
                     iLowestIndex = i;

@@ -91,7 +91,7 @@ namespace WindowsApplication1
         /// </summary>
         public void ReplaceItems(List<TickerItemBase> listItems)
         {
-            Interlocked.Exchange<List<TickerItemBase>>(ref m_listItems, listItems);
+            Interlocked.Exchange(ref m_listItems, listItems);
         }
 
         // returns the item under the provided point
