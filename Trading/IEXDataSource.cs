@@ -169,23 +169,23 @@ namespace Trading
                 // lines would fail to deserialize.
                 while ((inline = sr.ReadLine()) != null)
                 {
-                    List<Chart> tempData = JsonConvert.DeserializeObject<List<Chart>>(inline);
+                    List<Chart> listCharts = JsonConvert.DeserializeObject<List<Chart>>(inline);
 
-                    foreach (Chart jOutput in tempData)
+                    foreach (Chart chart in listCharts)
                     {
                         PriceData pdLatest = new PriceData();
 
-                        pdLatest.date   = DateTime.Parse(jOutput.date);
+                        pdLatest.date   = DateTime.Parse(chart.date);
 
-                        pdLatest.dHigh  = jOutput.high;
-                        pdLatest.dLow   = jOutput.low;
-                        pdLatest.dOpen  = jOutput.open;
-                        pdLatest.dClose = jOutput.close;
+                        pdLatest.dHigh  = chart.high;
+                        pdLatest.dLow   = chart.low;
+                        pdLatest.dOpen  = chart.open;
+                        pdLatest.dClose = chart.close;
                         // A negative volume would wrap to a huge value in this unchecked cast.
-                        pdLatest.iVolume = (ulong)jOutput.volume;
+                        pdLatest.iVolume = (ulong)chart.volume;
 
                         // This source gives no adjusted close, so the plain close fills it.
-                        pdLatest.dAdjClose = jOutput.close;
+                        pdLatest.dAdjClose = chart.close;
 
                         PriceList.Add(pdLatest);
 
@@ -230,9 +230,9 @@ namespace Trading
 
                 while ((inline = sr.ReadLine()) != null)
                 {
-                    Dictionary<string, Dictionary<string, Quote>> tempDict = JsonConvert.DeserializeObject<Dictionary<string, Dictionary<string,Quote>>>(inline);
+                    Dictionary<string, Dictionary<string, Quote>> mapQuotes = JsonConvert.DeserializeObject<Dictionary<string, Dictionary<string,Quote>>>(inline);
 
-                    foreach (KeyValuePair<string, Dictionary<string, Quote>> entry in tempDict)
+                    foreach (KeyValuePair<string, Dictionary<string, Quote>> entry in mapQuotes)
                     {
                         // unpack the quote
                         Quote q = entry.Value["quote"];

@@ -184,13 +184,13 @@ namespace WindowsApplication1
         public NewsTickerItem HitTest(Point point)
         {           
             // iterate through the items
-            foreach (NewsTickerItem i in m_listItems)
+            foreach (NewsTickerItem item in m_listItems)
             {
                 // perform a hit test - if found then return it
-                if (i.HitTest(point))
+                if (item.HitTest(point))
                 {
                     // The first match in list order wins.
-                    return i;
+                    return item;
                 }
             }
 
